@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class MusicPlayerFix : MonoBehaviour {
+    public float vol;
+    static MusicPlayerFix fixxer;
+
+	// Use this for initialization
+	void Start () {
+		// Only the script component is destroyed for duplicates, not its object.
+		if(fixxer){
+			Destroy(this);
+		}
+		else{
+			fixxer = this;
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        // A zero or negative vol leaves the player's volume untouched.
+        if (vol > 0)
+        {
+            MusicPlayer.Instance.GetComponent<AudioSource>().volume = vol;
+        }
+	}
+}
