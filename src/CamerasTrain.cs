@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 #pragma warning disable 0219
 public class CamerasTrain : MonoBehaviour
 {

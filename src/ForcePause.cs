@@ -8,9 +8,9 @@ public class ForcePause : MonoBehaviour
     {
         this.paused = pauseState;
 
-        // Opens the menu only when it is HiddenDisabled, so a pause while it already shows leaves
+        // Opens the menu only while the level runs (Play), so a pause while it already shows leaves
         // it alone.
-        if (this.paused && NGameMenu.Instance.State == NGameMenu.MenuState.HiddenDisabled)
+        if (this.paused && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Play)
         {
             NGameMenu.Instance.OnPauseButton_Click();
         }
@@ -20,7 +20,7 @@ public class ForcePause : MonoBehaviour
     {
         this.paused = !focusStatus;
 
-        if (this.paused && NGameMenu.Instance.State == NGameMenu.MenuState.HiddenDisabled)
+        if (this.paused && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Play)
         {
             NGameMenu.Instance.OnPauseButton_Click();
         }

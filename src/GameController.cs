@@ -156,11 +156,11 @@ public class GameController : MonoBehaviour
 		}
 		// Both end checks only act in the Start state. The lost check runs first in the same
 		// frame. If OnLost leaves State at Start, the won check can still fire.
-		if (tickets >= maxTickets && NGameMenu.Instance.State == NGameMenu.GameState.Start)
+		if (tickets >= maxTickets && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Play)
 		{
 			NGameMenu.Instance.OnLost();
 		}
-		if (passangersTransfered >= currentpassangersTransferedToWin && NGameMenu.Instance.State == NGameMenu.GameState.Start)
+		if (passangersTransfered >= currentpassangersTransferedToWin && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Play)
 		{
 			if (Tutorial.isFirstTime)
 			{

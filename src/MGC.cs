@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the button only while the main menu is in its Normal state.
+/// Shows the button only while the main menu is on its start screen.
 /// </summary>
 public class MGC : MonoBehaviour {
 	public GameObject MGButton;
-	NMenu.NMenuState prev;
+	MainMenu.MenuMode prev;
 	// Use this for initialization
 	void Start () {
 		
@@ -15,13 +15,13 @@ public class MGC : MonoBehaviour {
 	void Update () {
 		// The check runs only when the state differs from last frame's, so SetActive is not called
 		// every frame.
-		if (NMenu.Instance.State != prev){
+		if (MainMenu.Instance.mode != prev){
 			OnStateChanged();
-			prev = NMenu.Instance.State;
+			prev = MainMenu.Instance.mode;
 		}
 	}
 
 	void OnStateChanged(){
-		MGButton.SetActive(NMenu.Instance.State == NMenu.NMenuState.Normal);
+		MGButton.SetActive(MainMenu.Instance.mode == MainMenu.MenuMode.StartScreen);
 	}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public class MainMenu : MonoBehaviour {
+	public static MainMenu Instance;
 	public MenuMode mode;
 	public enum MenuMode{
 		StartScreen,
@@ -19,6 +20,9 @@ public class MainMenu : MonoBehaviour {
 	
 	[HideInInspector]
 	public DepoController depo;
+	void Awake () {
+		Instance = this;
+	}
 	// Use this for initialization
 	void Start () {
 		depo = FindObjectOfType<DepoController>();

@@ -20,7 +20,7 @@ public class MusicPlayerFix : MonoBehaviour {
         // A zero or negative vol leaves the player's volume untouched.
         if (vol > 0)
         {
-            MusicPlayer.Instance.GetComponent<AudioSource>().volume = vol;
+            MenuMusic.Instance.GetComponent<AudioSource>().volume = vol;
         }
 	}
 }

@@ -51,7 +51,7 @@ public class SoundManager : MonoBehaviour
     {
         // Checks run in this order each frame; a check that plays a clip updates lastSpeechTime,
         // so later checks in the same frame see the cooldown as unexpired.
-        if (NGameMenu.Instance.State == NGameMenu.EGameMenuState.Play)
+        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.Play)
         {
             CheckStartIdle();
             CheckOverSpeedOnStation();

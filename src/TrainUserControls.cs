@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public class TrainUserControls : MonoBehaviour
 {
@@ -59,7 +58,7 @@ public class TrainUserControls : MonoBehaviour
     private void Update()
     {
         // Sway runs only above speed 4. At 4 or less the tweens are disabled, not reset.
-        if (TrainController.Instance.speed > 4)
+        if (train.trainController.speed > 4)
         {
             for (i = 0; i < 5; i++)
             {

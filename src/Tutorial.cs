@@ -15,12 +15,11 @@ public class Tutorial : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stores 0 when set to true and 1 when set to false. The getter does not read the stored
-	/// value.
+	/// Stores 0 when set to true and 1 when set to false; nothing stored yet reads as true.
 	/// </summary>
 	public static bool isFirstTime{
 		set { PlayerPrefs.SetInt("isFirstTime", value ? 0 : 1); PlayerPrefs.Save(); }
-		get {return false;}
+		get {return PlayerPrefs.GetInt("isFirstTime", 0) == 0;}
 	}
 	
 	// Update is called once per frame

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class CDebug {
+	public static void Log(object message, Object context){
+		Debug.Log(message);
+	}
+}
