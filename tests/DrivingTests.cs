@@ -4,11 +4,6 @@ using Xunit;
 
 public class DrivingTests : GameTest
 {
-    static UISlider Lever()
-    {
-        return Find<UISpeedLeveler>().GetComponent<UISlider>();
-    }
-
     static Transform Point(float x, float z)
     {
         var t = new GameObject("p").transform;
@@ -16,15 +11,9 @@ public class DrivingTests : GameTest
         return t;
     }
 
-    static void DriveTo(float z)
-    {
-        Lever().value = 0.6f;
-        for (int i = 0; i < 2000 && Train.player.transform.position.z < z; i++)
-            Host.Frame();
-    }
-
     static void DriveToStationB()
     {
+        Lever().value = 0.6f;
         DriveTo(245);
         Lever().value = 0;
         Host.Run(10);
@@ -76,6 +65,7 @@ public class DrivingTests : GameTest
     public void SlowZoneTicketsEachOverspeedAndMaxTicketsLoses()
     {
         var game = Level();
+        Lever().value = 0.6f;
         DriveTo(160);
         Host.Run(2);
         Assert.True(Find<SignsVizualizer>().slow.activeSelf);

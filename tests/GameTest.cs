@@ -40,6 +40,20 @@ public abstract class GameTest : IDisposable
         return GameController.Instance;
     }
 
+    protected static UISlider Lever()
+    {
+        return Find<UISpeedLeveler>().GetComponent<UISlider>();
+    }
+
+    /// <summary>
+    /// Runs frames until the player's train has passed z.
+    /// </summary>
+    protected static void DriveTo(float z)
+    {
+        for (int i = 0; i < 3000 && Train.player.transform.position.z < z; i++)
+            Host.Frame();
+    }
+
     /// <summary>
     /// Presses the doors button and waits until the doors have moved and the passengers walked.
     /// </summary>

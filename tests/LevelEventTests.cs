@@ -6,17 +6,6 @@ public class LevelEventTests : GameTest
 {
     public class Counter : MonoBehaviour { public int n; public void Hit() { n++; } }
 
-    static void Lever(float value)
-    {
-        Find<UISpeedLeveler>().GetComponent<UISlider>().value = value;
-    }
-
-    static void DriveTo(float z)
-    {
-        for (int i = 0; i < 3000 && Train.player.transform.position.z < z; i++)
-            Host.Frame();
-    }
-
     static T Trig<T>(Vector3 at, MonoBehaviour target = null, string method = "Hit") where T : TTrigger
     {
         var t = Scenes.Add<T>("Trigger");
@@ -115,7 +104,7 @@ public class LevelEventTests : GameTest
         shower.showOnlyOn = NGameMenu.NGameMenuState.Pause;
         var panel = new GameObject("PausePanel");
         shower.objects = new[] { panel };
-        Lever(0.5f);
+        Lever().value = 0.5f;
         Host.Run(2);
 
         menu.OnPauseButton_Click();
@@ -138,9 +127,9 @@ public class LevelEventTests : GameTest
     {
         Level();
         var ev = OncomingTrain(30, new Vector3(50, 0, 0));
-        Lever(0.5f);
+        Lever().value = 0.5f;
         DriveTo(26);
-        Lever(0);
+        Lever().value = 0;
         Assert.True(Semaphore.Instance.Stop[0].activeSelf);
         Assert.False(Semaphore.Instance.Go[0].activeSelf);
         Assert.True(ev.minimap.activeSelf);
@@ -190,7 +179,7 @@ public class LevelEventTests : GameTest
         Host.Run(1.1f);
         Assert.Equal(TrainPassangerMood.PassangerMood.Normal, mood.currentPassangersMood);
 
-        Lever(0.5f);
+        Lever().value = 0.5f;
         DriveTo(60);
         Assert.True(mood.isTurn);
         Assert.Equal(40, mood.speedLimit);

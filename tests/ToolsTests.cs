@@ -4,11 +4,6 @@ using static Scenes;
 
 public class ToolsTests : GameTest
 {
-    static UISlider Lever()
-    {
-        return Find<UISpeedLeveler>().GetComponent<UISlider>();
-    }
-
     static Transform Point(Vector3 at, Transform parent = null)
     {
         var t = new GameObject("p").transform;
@@ -33,6 +28,9 @@ public class ToolsTests : GameTest
         Host.Run(10.2f);
         Assert.Same(sound.openDoors, source.clip);
         Assert.True(music.volume < 0.1f);
+        Add<MusicPlayerFix>("Fix").vol = 0.3f;
+        Host.Frame();
+        Assert.Equal(0.3f, music.volume, 2);
     }
 
     [Fact]

@@ -20,7 +20,7 @@ public class UIWidget : MonoBehaviour
 public class UILabel : UIWidget
 {
 	public string text = "";
-	public Color effectColor = Color.black;
+	public Color effectColor;
 }
 
 public class UISprite : UIWidget

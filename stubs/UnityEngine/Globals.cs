@@ -11,45 +11,37 @@ public static class Time
     public static float deltaTime { get; internal set; }
     public static float unscaledDeltaTime { get; internal set; }
     public static float time { get; internal set; }
-    public static float unscaledTime { get; internal set; }
     public static float timeSinceLevelLoad { get; internal set; }
     public static float realtimeSinceStartup { get; internal set; }
     public static int frameCount { get; internal set; }
     public static float timeScale { get; set; } = 1f;
-    public static float fixedDeltaTime { get; set; } = 0.02f;
 }
 
 public enum KeyCode
 {
-    None, Backspace, Tab, Return, Escape, Space,
-    Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-    A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-    UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl,
-    Mouse0, Mouse1, Mouse2
+    L, R, S, T, W
 }
 
 // What is pressed is set by the host (Host.Press, Host.Release, Host.Mouse).
 public static class Input
 {
     internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-    internal static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
+    internal static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3];
 
     public static Vector3 mousePosition { get; set; }
-    public static bool simulateMouseWithTouches { get; set; } = true;
+    public static bool simulateMouseWithTouches { get; set; }
 
     public static bool GetKey(KeyCode key) { return held.Contains(key); }
     public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
     public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
     public static bool GetMouseButton(int button) { return mouseHeld[button]; }
     public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-    public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 
     internal static void EndFrame()
     {
         down.Clear();
         up.Clear();
         Array.Clear(mouseDown, 0, 3);
-        Array.Clear(mouseUp, 0, 3);
     }
 
     internal static void Clear()
@@ -100,13 +92,8 @@ public static class PlayerPrefs
 
     public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
     public static float GetFloat(string key, float defaultValue = 0f) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-    public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
     public static void SetInt(string key, int value) { values[key] = value; }
     public static void SetFloat(string key, float value) { values[key] = value; }
-    public static void SetString(string key, string value) { values[key] = value; }
-    public static bool HasKey(string key) { return values.ContainsKey(key); }
-    public static void DeleteKey(string key) { values.Remove(key); }
-    public static void DeleteAll() { values.Clear(); }
 
     public static void Save()
     {
@@ -145,7 +132,6 @@ public class TextAsset : Object
 public static class Resources
 {
     public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-    public static Object Load(string path) { return Load(path, typeof(Object)); }
 
     public static Object Load(string path, Type type)
     {
@@ -157,17 +143,13 @@ public static class Resources
 
 public static class Screen
 {
-    public static int width { get; set; } = 1920;
-    public static int height { get; set; } = 1080;
+    public static int width { get; } = 1920;
+    public static int height { get; } = 1080;
 }
 
-// Log goes to stdout, warnings and errors to stderr.
+// Log goes to stdout, errors to stderr.
 public static class Debug
 {
     public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
-    public static void Log(object message, Object context) { Log(message); }
-    public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-    public static void LogWarning(object message, Object context) { LogWarning(message); }
     public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-    public static void LogError(object message, Object context) { LogError(message); }
 }

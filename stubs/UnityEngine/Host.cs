@@ -39,7 +39,7 @@ public static class Host
         Engine.pendingLevel = -1;
         Triggers.Clear();
         Input.Clear();
-        Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = Time.timeSinceLevelLoad = Time.realtimeSinceStartup = 0f;
+        Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.timeSinceLevelLoad = Time.realtimeSinceStartup = 0f;
         Time.frameCount = 0;
         Time.timeScale = 1f;
         Application.loadedLevel = 0;
@@ -79,7 +79,6 @@ public static class Host
     public static void Mouse(int button, bool down)
     {
         if (down && !Input.mouseHeld[button]) Input.mouseDown[button] = true;
-        if (!down && Input.mouseHeld[button]) Input.mouseUp[button] = true;
         Input.mouseHeld[button] = down;
     }
 
@@ -102,7 +101,7 @@ static class Engine
     internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
     internal static readonly List<Invocation> invokes = new List<Invocation>();
     internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-    internal static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
+    internal static readonly List<Object> doomed = new List<Object>();
     internal static readonly Dictionary<int, KeyValuePair<string, Action>> levels = new Dictionary<int, KeyValuePair<string, Action>>();
     internal static int pendingLevel = -1;
     static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -122,7 +121,6 @@ static class Engine
         Time.deltaTime = dt * Time.timeScale;
         Time.time += Time.deltaTime;
         Time.timeSinceLevelLoad += Time.deltaTime;
-        Time.unscaledTime += dt;
         Time.realtimeSinceStartup += dt;
         Time.frameCount++;
         Starts();
@@ -135,11 +133,8 @@ static class Engine
         Each("LateUpdate");
         foreach (var d in doomed.ToArray())
         {
-            if (d.Value <= Time.time)
-            {
-                doomed.Remove(d);
-                Kill(d.Key);
-            }
+            doomed.Remove(d);
+            Kill(d);
         }
         behaviours.RemoveAll(b => b.destroyed);
         Input.EndFrame();
@@ -245,10 +240,10 @@ static class Engine
 
     // Calls the named method (private or public) with or without its parameter; a returned
     // IEnumerator runs as a coroutine.
-    internal static bool Send(MonoBehaviour b, string name, params object[] args)
+    internal static void Send(MonoBehaviour b, string name, params object[] args)
     {
         MethodInfo m = Method(b.GetType(), name);
-        if (m == null) return false;
+        if (m == null) return;
         ParameterInfo[] ps = m.GetParameters();
         var a = new object[ps.Length];
         for (int i = 0; i < ps.Length; i++)
@@ -265,7 +260,6 @@ static class Engine
         {
             Report(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e, b.GetType().Name + "." + name);
         }
-        return true;
     }
 
     internal static void SendAll(GameObject go, string name, object arg)
@@ -326,8 +320,6 @@ static class Engine
                 continue;
             }
             if (Time.frameCount < co.resumeFrame) continue;
-            if (co.wait is WaitForSeconds && Time.time < co.until) continue;
-            if (co.wait is Coroutine && !((Coroutine)co.wait).done) continue;
             Step(co);
         }
         coroutines.RemoveAll(c => c.done);
@@ -362,16 +354,14 @@ static class Engine
                 co.stack.Push((IEnumerator)cur);
                 continue;
             }
-            co.wait = cur;
-            co.until = cur is WaitForSeconds ? Time.time + ((WaitForSeconds)cur).seconds : 0f;
             co.resumeFrame = Time.frameCount + 1;
             return;
         }
     }
 
-    internal static void DestroyLater(Object obj, float t)
+    internal static void DestroyLater(Object obj)
     {
-        if (obj != null) doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+        if (obj != null) doomed.Add(obj);
     }
 
     // Destroys now: a GameObject with its children and components, a Component alone.
@@ -437,21 +427,15 @@ static class Cloner
     static readonly MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
     static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
 
-    internal static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+    internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
     {
-        GameObject src = original is GameObject ? (GameObject)original : original is Component ? ((Component)original).gameObject : null;
-        if (src == null)
-        {
-            Object copy = original.CloneRaw();
-            copy.name = original.name + "(Clone)";
-            return copy;
-        }
+        GameObject src = original is GameObject ? (GameObject)original : ((Component)original).gameObject;
         var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
         GameObject root = CopyTree(src, map);
         root.name = src.name + "(Clone)";
         root.asset = true; // held back from running until it is complete
-        root.transform.position = place ? position : src.transform.position;
-        root.transform.rotation = place ? rotation : src.transform.rotation;
+        root.transform.position = position;
+        root.transform.rotation = rotation;
         foreach (var kv in new List<KeyValuePair<object, object>>(map))
         {
             if (kv.Value is Component && !(kv.Value is Transform))

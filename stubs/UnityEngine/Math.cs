@@ -8,42 +8,26 @@ public struct Vector2
 {
     public float x, y;
     public Vector2(float x, float y) { this.x = x; this.y = y; }
-    public static Vector2 zero { get { return new Vector2(0, 0); } }
-    public float sqrMagnitude { get { return x * x + y * y; } }
-    public float magnitude { get { return Mathf.Sqrt(sqrMagnitude); } }
-    public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-    public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
     public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-    public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
-    public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
     public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-    public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-    public override bool Equals(object o) { return o is Vector2 && this == (Vector2)o; }
-    public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-    public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
 }
 
 public struct Vector3
 {
     public float x, y, z;
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
     public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
     public static Vector3 one { get { return new Vector3(1, 1, 1); } }
     public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-    public static Vector3 down { get { return new Vector3(0, -1, 0); } }
-    public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
     public static Vector3 right { get { return new Vector3(1, 0, 0); } }
     public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-    public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 
     public float sqrMagnitude { get { return x * x + y * y + z * z; } }
     public float magnitude { get { return Mathf.Sqrt(sqrMagnitude); } }
     public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
     public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-    public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
     public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
     public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
@@ -91,11 +75,6 @@ public struct Quaternion
         return v + q.w * t + Vector3.Cross(u, t);
     }
 
-    public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-    public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-    public override bool Equals(object o) { return o is Quaternion && this == (Quaternion)o; }
-    public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-
     public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
     public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
@@ -132,10 +111,7 @@ public struct Quaternion
             }
             return new Vector3(Mathf.Repeat(ax * Mathf.Rad2Deg, 360f), Mathf.Repeat(ay * Mathf.Rad2Deg, 360f), Mathf.Repeat(az * Mathf.Rad2Deg, 360f));
         }
-        set { this = Euler(value); }
     }
-
-    public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
     public static Quaternion LookRotation(Vector3 forward, Vector3 up)
     {
@@ -194,8 +170,6 @@ public static class Mathf
     public const float PI = (float)Math.PI;
     public const float Deg2Rad = PI / 180f;
     public const float Rad2Deg = 180f / PI;
-    public const float Infinity = float.PositiveInfinity;
-    public const float Epsilon = float.Epsilon;
 
     public static float Abs(float f) { return Math.Abs(f); }
     public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
@@ -211,14 +185,12 @@ public static class Mathf
     public static float Min(float a, float b) { return a < b ? a : b; }
     public static int Min(int a, int b) { return a < b ? a : b; }
     public static float Max(float a, float b) { return a > b ? a : b; }
-    public static int Max(int a, int b) { return a > b ? a : b; }
 
     // Empty arrays give 0, as in Unity.
     public static float Min(params float[] v) { if (v.Length == 0) return 0f; float m = v[0]; foreach (float f in v) m = Min(m, f); return m; }
     public static float Max(params float[] v) { if (v.Length == 0) return 0f; float m = v[0]; foreach (float f in v) m = Max(m, f); return m; }
 
     public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
-    public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
     public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
     public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     public static float MoveTowards(float current, float target, float maxDelta) { return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta; }
@@ -232,11 +204,9 @@ public struct Color
     public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
     public static Color white { get { return new Color(1, 1, 1); } }
-    public static Color black { get { return new Color(0, 0, 0); } }
     public static Color red { get { return new Color(1, 0, 0); } }
     public static Color green { get { return new Color(0, 1, 0); } }
     public static Color blue { get { return new Color(0, 0, 1); } }
-    public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
     public static Color Lerp(Color x, Color y, float t)
     {
@@ -262,11 +232,9 @@ public struct Bounds
 {
     public Vector3 center, extents;
     public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-    public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
+    public Vector3 size { get { return extents * 2f; } }
     public Vector3 min { get { return center - extents; } }
     public Vector3 max { get { return center + extents; } }
-
-    public void SetMinMax(Vector3 min, Vector3 max) { extents = (max - min) * 0.5f; center = min + extents; }
 
     public bool Contains(Vector3 p)
     {
@@ -285,23 +253,16 @@ public struct Ray
 {
     public Vector3 origin, direction;
     public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-    public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 }
 
 public struct RaycastHit
 {
-    public Vector3 point;
-    public Vector3 normal;
-    public float distance;
-    public Collider collider;
-    public Transform transform { get { return collider != null ? collider.transform : null; } }
 }
 
 public static class Random
 {
     static System.Random rng = new System.Random(0);
     public static void InitState(int seed) { rng = new System.Random(seed); }
-    public static float value { get { return (float)rng.NextDouble(); } }
     public static float Range(float min, float max) { return min + (max - min) * (float)rng.NextDouble(); }
     // The upper end is excluded for ints, as in Unity.
     public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

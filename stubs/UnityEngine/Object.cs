@@ -14,8 +14,6 @@ public class Object
 
     public virtual string name { get { return objectName; } set { objectName = value; } }
 
-    public int GetInstanceID() { return id; }
-
     // A destroyed object compares equal to null, as in Unity.
     static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
@@ -28,7 +26,6 @@ public class Object
     public static implicit operator bool(Object o) { return !IsNull(o); }
     public override bool Equals(object other) { return ReferenceEquals(this, other); }
     public override int GetHashCode() { return id; }
-    public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
     internal Object CloneRaw()
     {
@@ -38,11 +35,9 @@ public class Object
         return o;
     }
 
-    public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, false, Vector3.zero, Quaternion.identity); }
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, true, position, rotation); }
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 
-    public static void Destroy(Object obj) { Engine.DestroyLater(obj, 0f); }
-    public static void Destroy(Object obj, float t) { Engine.DestroyLater(obj, t); }
+    public static void Destroy(Object obj) { Engine.DestroyLater(obj); }
     public static void DestroyImmediate(Object obj) { Engine.Kill(obj); }
 
     public static void DontDestroyOnLoad(Object obj)
@@ -70,17 +65,13 @@ public sealed class GameObject : Object
 
     public GameObject() : this("New Game Object") { }
 
-    public GameObject(string name, params Type[] components)
+    public GameObject(string name)
     {
         this.name = name;
         transform = new Transform();
         transform.go = this;
         this.components.Add(transform);
         Engine.objects.Add(this);
-        foreach (Type t in components)
-        {
-            AddComponent(t);
-        }
     }
 
     public bool activeSelf { get { return active; } }
@@ -104,12 +95,10 @@ public sealed class GameObject : Object
     {
         foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
         {
-            foreach (Type r in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+            Type r = rc.m_Type0;
+            if (GetComponent(r) == null)
             {
-                if (r != null && GetComponent(r) == null)
-                {
-                    AddComponent(r == typeof(Collider) ? typeof(BoxCollider) : r);
-                }
+                AddComponent(r == typeof(Collider) ? typeof(BoxCollider) : r);
             }
         }
         var c = (Component)Activator.CreateInstance(type, true);
@@ -165,7 +154,7 @@ public class Component : Object
     internal GameObject go;
     public GameObject gameObject { get { return go; } }
     public Transform transform { get { return go.transform; } }
-    public string tag { get { return go.tag; } set { go.tag = value; } }
+    public string tag { set { go.tag = value; } }
     public override string name { get { return go.name; } set { go.name = value; } }
 
     public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -212,20 +201,10 @@ public class MonoBehaviour : Behaviour
     }
 }
 
-public class YieldInstruction { }
-
-public sealed class Coroutine : YieldInstruction
+public sealed class Coroutine
 {
     internal MonoBehaviour owner;
     internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-    internal object wait;
-    internal float until;
     internal int resumeFrame;
     internal bool done;
-}
-
-public sealed class WaitForSeconds : YieldInstruction
-{
-    internal float seconds;
-    public WaitForSeconds(float seconds) { this.seconds = seconds; }
 }

@@ -19,7 +19,6 @@ public class Collider : Component
         float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
         float[] lo = { b.min.x, b.min.y, b.min.z }, hi = { b.max.x, b.max.y, b.max.z };
         float tNear = 0f, tFar = maxDistance;
-        int axis = -1;
         for (int i = 0; i < 3; i++)
         {
             if (Mathf.Abs(d[i]) < 1e-8f)
@@ -29,15 +28,10 @@ public class Collider : Component
             }
             float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
             if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-            if (t1 > tNear) { tNear = t1; axis = i; }
+            if (t1 > tNear) tNear = t1;
             if (t2 < tFar) tFar = t2;
             if (tNear > tFar) return false;
         }
-        var n = Vector3.zero;
-        if (axis == 0) n.x = -Mathf.Sign(d[0]);
-        if (axis == 1) n.y = -Mathf.Sign(d[1]);
-        if (axis == 2) n.z = -Mathf.Sign(d[2]);
-        hitInfo = new RaycastHit { point = ray.GetPoint(tNear), distance = tNear, normal = n, collider = this };
         return true;
     }
 }
@@ -67,8 +61,6 @@ public class BoxCollider : Collider
 public class Rigidbody : Component
 {
     public bool isKinematic { get; set; }
-    public bool useGravity { get; set; } = true;
-    public Vector3 velocity { get; set; }
 }
 
 // Each frame: enabled colliders on active scene objects, pairs with a trigger whose bounds overlap.

@@ -58,8 +58,8 @@ public class Transform : Component
     }
 
     public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
-    public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-    public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+    public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
+    public Vector3 forward { get { return rotation * Vector3.forward; } }
 
     public Vector3 TransformPoint(Vector3 p)
     {

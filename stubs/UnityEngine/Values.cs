@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): value holders (Camera, Animator, Animation, audio, textures, materials, renderers, TextMesh, Gizmos, RenderSettings, NavMeshAgent) and attributes.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine;
 
@@ -9,72 +8,54 @@ public class Camera : Behaviour
     public Rect pixelRect = new Rect(0, 0, Screen.width, Screen.height);
 }
 
-// Records what it is told: the last trigger and the parameters.
+// Nothing is animated.
 public class Animator : Behaviour
 {
-    public string lastTrigger;
-    readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-
-    public void SetTrigger(string name) { lastTrigger = name; }
-    public void SetBool(string name, bool value) { parameters[name] = value; }
-    public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
-    public void SetFloat(string name, float value) { parameters[name] = value; }
-    public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0f; }
+    public void SetTrigger(string name) { }
 }
 
 public class Animation : Behaviour
 {
-    public string lastPlayed;
-    public bool Play(string animation) { lastPlayed = animation; return true; }
+    public bool Play(string animation) { return true; }
 }
 
 public class AnimationClip : Object
 {
-    public float length;
 }
 
 public class AudioClip : Object
 {
-    public float length;
 }
 
-// isPlaying is true after Play until Stop.
+// isPlaying is true after Play.
 public class AudioSource : Behaviour
 {
     public float volume = 1f;
     public AudioClip clip;
-    public bool playOnAwake = true;
-    public bool loop;
+    public bool playOnAwake;
     public bool isPlaying { get; private set; }
     public void Play() { isPlaying = true; }
-    public void Stop() { isPlaying = false; }
 }
 
 public class Texture : Object
 {
-    public int width, height;
 }
 
 public class Texture2D : Texture
 {
     public Texture2D() { }
-    public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    public Texture2D(int width, int height) { }
 }
 
 public class Material : Object
 {
     public Color color = Color.white;
-    public Texture mainTexture;
-    public Material() { }
-    public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
 }
 
 public class Renderer : Component
 {
-    public bool enabled { get; set; } = true;
     public Material[] materials = new Material[1];
     public Material material { get { return materials.Length > 0 ? materials[0] : null; } set { if (materials.Length == 0) materials = new Material[1]; materials[0] = value; } }
-    public Material sharedMaterial { get { return material; } set { material = value; } }
 }
 
 public class MeshRenderer : Renderer { }
@@ -82,7 +63,6 @@ public class MeshRenderer : Renderer { }
 public class TextMesh : Component
 {
     public string text = "";
-    public Color color = Color.white;
 }
 
 // Nothing is drawn; each call is written to Host.Drawn.
@@ -107,7 +87,6 @@ public class NavMeshAgent : Behaviour
     public bool hasPath { get; private set; }
     Vector3 goal;
 
-    public Vector3 destination { get { return goal; } set { SetDestination(value); } }
     public bool SetDestination(Vector3 target) { goal = target; hasPath = true; return true; }
 
     public Vector3 desiredVelocity
@@ -124,14 +103,12 @@ public class NavMeshAgent : Behaviour
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute
 {
-    public Type m_Type0, m_Type1, m_Type2;
+    public Type m_Type0;
     public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-    public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 }
 
 public sealed class HideInInspector : Attribute { }
 public sealed class SerializeField : Attribute { }
 public sealed class ExecuteInEditMode : Attribute { }
-public sealed class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
