@@ -29,7 +29,7 @@ public static class Scenes
         return go;
     }
 
-    static T Tween<T>(string name) where T : UITweener
+    public static T Tween<T>(string name) where T : UITweener
     {
         var tween = Add<UIWidget>(name).gameObject.AddComponent<T>();
         tween.enabled = false;

@@ -11,13 +11,6 @@ public class MenuTests : GameTest
         return MainMenu.Instance;
     }
 
-    static T Off<T>(string name) where T : UITweener
-    {
-        var tween = Scenes.Add<UIWidget>(name).gameObject.AddComponent<T>();
-        tween.enabled = false;
-        return tween;
-    }
-
     // The depot screen as level 1 between the menu (0) and Berlin (2).
     static DepoInterface Depot()
     {
@@ -52,10 +45,10 @@ public class MenuTests : GameTest
         var select = Scenes.Add<SelectController>("Select");
         select.Scores = Scenes.Add<UILabel>("Scores");
         select.needUnlock = Scenes.Add<UILabel>("Need");
-        select.Lock = Off<TweenAlpha>("Lock");
+        select.Lock = Scenes.Tween<TweenAlpha>("Lock");
         select.Lock.from = 0;
         select.PlayGameButton = Scenes.Add<UISprite>("Play");
-        select.MainCam = Off<TweenTransform>("Cam");
+        select.MainCam = Scenes.Tween<TweenTransform>("Cam");
         select.LookTrain_1 = select.transform;
         select.LookTrain_2 = new GameObject("Look2").transform;
         select.LookTrain_2.position = new Vector3(10, 2, 0);
@@ -69,7 +62,7 @@ public class MenuTests : GameTest
         var menu = Scenes.Add<CamerasMenu>("Cameras");
         menu.Cameras = new[] { new GameObject("Cam0"), new GameObject("Cam1") };
         menu.Cameras[1].SetActive(false);
-        menu.BlackScreen = Off<TweenAlpha>("Black");
+        menu.BlackScreen = Scenes.Tween<TweenAlpha>("Black");
         menu.BlackScreen.from = 0;
         menu.BlackScreen.duration = 0.5f;
         menu.PlayGame = Scenes.Add<UISprite>("PlayGame");
