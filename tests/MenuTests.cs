@@ -145,8 +145,12 @@ public class MenuTests : GameTest
         Assert.Equal("500", depot.money.GetComponent<UILabel>().text);
         depot.OnPlayButtonClick();
         Assert.True(depot.levelChooserWidget.activeSelf);
+        depot.OnLeftButtonClick();
+        Assert.True(depot.buyButton.activeSelf);
         depot.OnBackButtonClick();
         Assert.False(depot.levelChooserWidget.activeSelf);
+        Assert.True(depot.playButton.activeSelf);
+        Assert.False(depot.buyButton.activeSelf);
         depot.OnPlayButtonClick();
         depot.OnPlayButtonClick();
         Host.Frame();
