@@ -20,6 +20,7 @@ public class NGameMenu : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        Time.timeScale = 1;
     }
 
     /// <summary>

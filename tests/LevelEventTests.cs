@@ -120,6 +120,13 @@ public class LevelEventTests : GameTest
 
         Host.ApplicationFocus(false);
         Assert.Equal(0, Time.timeScale);
+
+        GameController.Instance.GoToDepo();
+        Host.Frame();
+        Level();
+        Lever().value = 0.5f;
+        Host.Run(3);
+        Assert.True(Train.player.transform.position.z > 20);
     }
 
     [Fact]
