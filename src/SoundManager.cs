@@ -86,26 +86,23 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     private bool CheckStartIdle()
     {
-        if (startIdleCurCount < startIdleMaxCount)
+        if (Time.timeSinceLevelLoad > lastSpeechTime + generalDelay)
         {
-            if (Time.timeSinceLevelLoad > lastSpeechTime + generalDelay)
+            // Any throttle input clears checkStart for good, which ends start prompts and
+            // enables CheckTooSlow.
+            if (checkStart && Train.player.trainUserController.vertical == 0)
             {
-                // Any throttle input clears checkStart for good, which ends start prompts and
-                // enables CheckTooSlow.
-                if (checkStart && Train.player.trainUserController.vertical == 0)
+                if (TrainSpawnManager.currentSpawner < 1 && startIdleCurCount < startIdleMaxCount)
                 {
-                    if (TrainSpawnManager.currentSpawner < 1)
-                    {
-                        Play(startIdle);
-                        lastSpeechTime = Time.timeSinceLevelLoad;
-                        startIdleCurCount++;
-                        return true;
-                    }
+                    Play(startIdle);
+                    lastSpeechTime = Time.timeSinceLevelLoad;
+                    startIdleCurCount++;
+                    return true;
                 }
-                else
-                {
-                    checkStart = false;
-                }
+            }
+            else
+            {
+                checkStart = false;
             }
         }
         return false;

@@ -31,6 +31,14 @@ public class ToolsTests : GameTest
         Add<MusicPlayerFix>("Fix").vol = 0.3f;
         Host.Frame();
         Assert.Equal(0.3f, music.volume, 2);
+
+        sound.speedUp = new AudioClip();
+        Lever().value = 0.5f;
+        DriveTo(60);
+        Lever().value = 0;
+        Host.Run(12);
+        Assert.Null(Train.player.currentStation);
+        Assert.Same(sound.speedUp, source.clip);
     }
 
     [Fact]
