@@ -154,8 +154,8 @@ public class GameController : MonoBehaviour
 			}
 			lastMoney = Stats.Money;
 		}
-		// Both end checks only act in the Start state. The lost check runs first in the same
-		// frame. If OnLost leaves State at Start, the won check can still fire.
+		// Both end checks only act in the Play state. The lost check runs first in the same
+		// frame. If OnLost leaves State at Play, the won check can still fire.
 		if (tickets >= maxTickets && NGameMenu.Instance.State == NGameMenu.NGameMenuState.Play)
 		{
 			NGameMenu.Instance.OnLost();

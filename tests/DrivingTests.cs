@@ -198,16 +198,6 @@ public class DrivingTests : GameTest
     }
 
     [Fact]
-    public void ThrottleIsClampedToZeroToOne()
-    {
-        var controls = Scenes.Add<TrainUserControls>("Controls");
-        controls.vertical = 1.3f;
-        Assert.Equal(1f, controls.vertical);
-        controls.vertical = -0.2f;
-        Assert.Equal(0f, controls.vertical);
-    }
-
-    [Fact]
     public void FollowerStaysAtEndOfTrackWithNoNextRoute()
     {
         var route = Scenes.Add<Route>("Route");

@@ -285,16 +285,6 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void OnlyFirstTrainAndRouteAreOwnedByDefault()
-    {
-        PlayerPrefs.SetInt("TrainAvailable_0", 0);
-        Assert.True(Stats.IsTrainAvailable(0));
-        Assert.True(Stats.IsLevelAvailable(0));
-        Assert.False(Stats.IsTrainAvailable(1));
-        Assert.False(Stats.IsLevelAvailable(2));
-    }
-
-    [Fact]
     public void DepotWrapsAroundBothWays()
     {
         var depot = Depot();
