@@ -72,12 +72,12 @@ public class DoorsController : MonoBehaviour
     {
         if (left)
         {
-            // Toggling uses whether any side is fully open, not the chosen side alone.
-            SwitchDoors(leftDoors.ToArray(), !isOpenDoors());
+            // Each side toggles by whether that side alone is fully open.
+            SwitchDoors(leftDoors.ToArray(), !isOpenDoors(leftDoors.ToArray()));
         }
         else
         {
-            SwitchDoors(rightDoors.ToArray(), !isOpenDoors());
+            SwitchDoors(rightDoors.ToArray(), !isOpenDoors(rightDoors.ToArray()));
         }
     }
     public void SwtichAllDoors()
@@ -114,8 +114,8 @@ public class DoorsController : MonoBehaviour
 
     public bool isClosedDoors()
     {
-        // True if either side is fully shut, not both.
-        return isClosedDoors(leftDoors.ToArray()) || isClosedDoors(rightDoors.ToArray());
+        // True only when both sides are fully shut.
+        return isClosedDoors(leftDoors.ToArray()) && isClosedDoors(rightDoors.ToArray());
     }
 
     public bool isClosedDoors(Doors[] doors)

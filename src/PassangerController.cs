@@ -114,6 +114,7 @@ public class PassangerController : MonoBehaviour {
             {
                 Disable();
             }
+            lastPosition = transform.localPosition;
         }
 
 
@@ -259,7 +260,7 @@ public class PassangerController : MonoBehaviour {
             {
                 randomSpawner.Add(s.transform);
             }
-            randomSpawner.Sort(new System.Comparison<Transform>((Transform c1, Transform c2) => { var dist1 = (transform.position - c1.position).sqrMagnitude; var dist2 = (transform.position - c2.position).sqrMagnitude; return Mathf.CeilToInt(dist1 - dist2); }));
+            randomSpawner.Sort(new System.Comparison<Transform>((Transform c1, Transform c2) => { var dist1 = (transform.position - c1.position).sqrMagnitude; var dist2 = (transform.position - c2.position).sqrMagnitude; return dist1.CompareTo(dist2); }));
             var ring = randomSpawner[0].GetComponent<PassangerSpawner>();
             col = ring.col;
         }

@@ -107,8 +107,9 @@ public class Route : MonoBehaviour
 		}
 
 		public static Route GetNearestRoute(Vector3 pos){
-			// The route list is found once and cached; routes created later are not included.
-			if(TotalRoutes == null){
+			// The route list is found once per loaded level and cached; routes created later in
+			// that level are not included.
+			if(TotalRoutes == null || TotalRoutes.Exists(r => !r)){
 				TotalRoutes = new List<Route>(
 					GameObject.FindObjectsOfType<Route>()
 				);

@@ -21,9 +21,9 @@ public class TCamera : MonoBehaviour {
         Input.simulateMouseWithTouches = true;
     }
 	void Update () {
-        // inputRect is only rebuilt in the editor; elsewhere it keeps its default empty rect, so
-        // drags are not accepted.
-        if (Application.isEditor)
+        // inputRect is rebuilt every frame in the editor, whose view can be resized; elsewhere it
+        // is built once, on the first frame.
+        if (Application.isEditor || inputRect.width == 0)
         {
             // mRect width and height are screen fractions, x and y are pixel margins taken off
             // both sides.

@@ -64,7 +64,7 @@ public class TrainUserControls : MonoBehaviour
             {
                 ActionCamPos[i].enabled = true;
             }
-            if (vertical > 50)
+            if (vertical > 0.5f)
             {
                 for (i = 0; i < 5; i++)
                 {

@@ -76,9 +76,7 @@ public static class Utils {
         public override int Compare(Transform x, Transform y) {
             var dist1 = (position - x.position).sqrMagnitude;
             var dist2 = (position - y.position).sqrMagnitude;
-            // The difference is rounded up to an int. Example: 2.3 - 1.0 gives 2, and -0.5 gives
-            // 0, so it counts as equal.
-            return Mathf.CeilToInt(dist1 - dist2);
+            return dist1.CompareTo(dist2);
         }
     }
 }

@@ -166,24 +166,24 @@ public class DrivingTests : GameTest
     }
 
     [Fact]
-    public void DoorsCountOpenWhenEitherSideIsFullyOpenAndClosedWhenEitherIsShut()
+    public void DoorsCountOpenWhenEitherSideIsFullyOpenAndClosedWhenBothAreShut()
     {
         Level();
         var doors = DoorsController.Instance;
         doors.SwtichAllDoors(true);
         Host.Run(3);
-        // A side is open, so the right side is told to close, not to open.
+        Assert.True(doors.isLeftDoorsOpen() && doors.isOpenDoors());
+        Assert.False(doors.isRightDoorsOpen() || doors.isClosedDoors());
+        // Each side toggles by its own state, so the right side opens beside the open left one.
         doors.SwtichAllDoors(false);
         Host.Run(3);
-        Assert.True(doors.isLeftDoorsOpen() && doors.isOpenDoors() && doors.isClosedDoors());
-        Assert.False(doors.isRightDoorsOpen());
+        Assert.True(doors.isRightDoorsOpen());
         doors.SwtichAllDoors();
         Host.Run(3);
         Assert.False(doors.isOpenDoors());
         doors.SwtichAllDoors();
         Host.Run(3);
         Assert.True(doors.isLeftDoorsOpen() && doors.isRightDoorsOpen());
-        Assert.False(doors.isClosedDoors());
 
         Doors left = doors.leftDoors[0], right = doors.rightDoors[0];
         doors.leftDoors = new List<Doors> { left };
@@ -193,7 +193,7 @@ public class DrivingTests : GameTest
         doors.rightDoors.Add(right);
         right.state = 0.9f;
         Assert.False(doors.isOpenDoors() || doors.isClosedDoors());
-        left.state = 0.1f;
+        left.state = right.state = 0.1f;
         Assert.True(doors.isClosedDoors());
     }
 

@@ -125,7 +125,7 @@ public class ToolsTests : GameTest
     }
 
     [Fact]
-    public void OrbitCameraDragsOnlyInEditor()
+    public void OrbitCameraDragsInPlayerAndEditor()
     {
         var orbit = Add<TCamera>("Orbit");
         orbit.tBase = orbit.transform;
@@ -143,11 +143,11 @@ public class ToolsTests : GameTest
             Host.Frame();
         }
         Drag(30, -20);
-        Assert.Equal(0, orbit.tBase.eulerAngles.y);
-        Application.isEditor = true;
-        Drag(30, -20);
         Assert.Equal(30, orbit.tBase.eulerAngles.y, 2);
         Assert.Equal(25, orbit.pivot.localRotation.eulerAngles.x, 2);
+        Application.isEditor = true;
+        Drag(30, -20);
+        Assert.Equal(60, orbit.tBase.eulerAngles.y, 2);
     }
 
     [Fact]
@@ -263,6 +263,15 @@ public class ToolsTests : GameTest
         Assert.Null(route.routes.GetRoute(RouteDirection.backward));
         Assert.Same(far, Route.GetNearestRoute(new Vector3(90, 0, 0)));
         Assert.Same(route, Route.GetNearestRoute(new Vector3(10, 0, 0)));
+        Level();
+        Assert.Same(Find<Route>(), Route.GetNearestRoute(new Vector3(10, 0, 0)));
+
+        var dense = Add<Route>("Dense");
+        foreach (var z in new[] { 0f, 0.75f, 0.5f, 0.25f })
+            Point(new Vector3(0, 0, z), dense.transform);
+        dense.GetPoints();
+        dense.SortPoints();
+        Assert.Equal(0.25f, dense.points[1].position.z);
     }
 
     [Fact]
