@@ -54,8 +54,8 @@ public class EventTrain : MonoBehaviour
         // Signals go to stop before the oncoming train is spawned.
         SetStopLights(false);
 
-        var trainPrefab = (GameObject)Instantiate(prefab, trainSpawner.position, trainSpawner.rotation);
-        train = trainPrefab.GetComponent<Train>();
+        var trainObject = (GameObject)Instantiate(prefab, trainSpawner.position, trainSpawner.rotation);
+        train = trainObject.GetComponent<Train>();
 
         train.trainController.speed = speed;
 
@@ -104,9 +104,9 @@ public class EventTrain : MonoBehaviour
         Semaphore.Instance.HideAll();
     }
 
-    private void SetStopLights(bool s)
+    private void SetStopLights(bool go)
     {
-        if (s)
+        if (go)
         {
             Semaphore.Instance.ShowGo();
         }

@@ -44,12 +44,12 @@ public class LevelProgress : MonoBehaviour
             badPoints = float.Epsilon;
         }
 
-        float puls = (totalPassangersCount * 100) / badPoints;
-        if (puls >= 10)
+        float ratio = (totalPassangersCount * 100) / badPoints;
+        if (ratio >= 10)
         {
             return 3;
         }
-        else if (puls >= 5)
+        else if (ratio >= 5)
         {
             return 2;
         }

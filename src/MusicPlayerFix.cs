@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class MusicPlayerFix : MonoBehaviour {
     public float vol;
-    static MusicPlayerFix fixxer;
+    static MusicPlayerFix instance;
 
 	// Use this for initialization
 	void Start () {
 		// Only the script component is destroyed for duplicates, not its object.
-		if(fixxer){
+		if(instance){
 			Destroy(this);
 		}
 		else{
-			fixxer = this;
+			instance = this;
 		}
 	}
 	

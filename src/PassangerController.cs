@@ -34,8 +34,7 @@ public class PassangerController : MonoBehaviour {
     void Awake(){
         ai = GetComponent<AICharacterControl>();
         ai.enabled = false;
-        var gO = new GameObject();
-        target = gO.transform;
+        target = new GameObject().transform;
         ai.SetTarget(target);
     }
 
@@ -155,22 +154,22 @@ public class PassangerController : MonoBehaviour {
     /// </summary>
     Vector3 GetTargetPosition(){
 
-        Vector3 same = new Vector3();
+        Vector3 position = new Vector3();
 
         if (col)
         {
-            same = Utils.GetRandomPositionInsideCollider(col);
+            position = Utils.GetRandomPositionInsideCollider(col);
         }
         else
         {
             Vector3 stationColCenter = station.transform.position + station.colliderPosition;
-            same = new Vector3(stationColCenter.x + UnityEngine.Random.Range(-station.colliderSize.x / 2, station.colliderSize.x / 2),
+            position = new Vector3(stationColCenter.x + UnityEngine.Random.Range(-station.colliderSize.x / 2, station.colliderSize.x / 2),
                                    stationColCenter.y + UnityEngine.Random.Range(-station.colliderSize.y / 2, station.colliderSize.y / 2),
                                    stationColCenter.z + UnityEngine.Random.Range(-station.colliderSize.z / 2, station.colliderSize.z / 2));
         }
         
-        same.y = transform.position.y;
-        return same;
+        position.y = transform.position.y;
+        return position;
     }
 
     /// <summary>
@@ -247,22 +246,21 @@ public class PassangerController : MonoBehaviour {
     {
         
         if (station.spawnPoints.Length > 0){
-            var goTo = new List<Transform>(station.spawnPoints);
-            Utils.TransformDistanceCompararer tdc = new Utils.TransformDistanceCompararer(transform.position);
-            goTo.Sort(tdc);
-            SetTarget(goTo[0]);
+            var spawnPoints = new List<Transform>(station.spawnPoints);
+            spawnPoints.Sort(new Utils.TransformDistanceCompararer(transform.position));
+            SetTarget(spawnPoints[0]);
         }
 
         if (station.spawner.Length > 0)
         {
-            var randomSpawner = new List<Transform>();
+            var spawners = new List<Transform>();
             foreach (var s in station.spawner)
             {
-                randomSpawner.Add(s.transform);
+                spawners.Add(s.transform);
             }
-            randomSpawner.Sort(new System.Comparison<Transform>((Transform c1, Transform c2) => { var dist1 = (transform.position - c1.position).sqrMagnitude; var dist2 = (transform.position - c2.position).sqrMagnitude; return dist1.CompareTo(dist2); }));
-            var ring = randomSpawner[0].GetComponent<PassangerSpawner>();
-            col = ring.col;
+            spawners.Sort(new Utils.TransformDistanceCompararer(transform.position));
+            var spawner = spawners[0].GetComponent<PassangerSpawner>();
+            col = spawner.col;
         }
         else
         {

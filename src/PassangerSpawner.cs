@@ -11,29 +11,29 @@ public class PassangerSpawner : MonoBehaviour {
 	/// negative count returns an empty list.
 	/// </summary>
 	public List<PassangerController> SpawnPassangers(int count, Station station){
-		var build = new List<PassangerController>();
+		var passangers = new List<PassangerController>();
 		if (count > 0){
 			for (int i = 0; i < count; i++)
 			{
-				Vector3 shit = Utils.GetRandomPositionInsideCollider(col);
-				shit.y = transform.position.y;
+				Vector3 position = Utils.GetRandomPositionInsideCollider(col);
+				position.y = transform.position.y;
 				// The prefab is picked uniformly from the array, which must not be empty.
-				var x = GameObject.Instantiate(passangerPrefabs[Random.Range(0, passangerPrefabs.Length)], shit, Quaternion.identity) as PassangerController;
+				var passanger = GameObject.Instantiate(passangerPrefabs[Random.Range(0, passangerPrefabs.Length)], position, Quaternion.identity) as PassangerController;
 				
-				x.col = col;
-				x.station = station;
-				build.Add(x);
+				passanger.col = col;
+				passanger.station = station;
+				passangers.Add(passanger);
 			}
 		}
-		return build;
+		return passangers;
 	}
 
 	/// <summary>
 	/// Returns a random point in this spawner's area at its own height.
 	/// </summary>
 	public Vector3 GetTarget(){
-		Vector3 shit = Utils.GetRandomPositionInsideCollider(col);
-				shit.y = transform.position.y;
-		return shit;
+		Vector3 position = Utils.GetRandomPositionInsideCollider(col);
+				position.y = transform.position.y;
+		return position;
 	}
 }

@@ -10,8 +10,8 @@ public class PeopleInTrain : MonoBehaviour
     public List<GameObject> listPeople = new List<GameObject>();
     public TrainPassangersHolder holderController;
     private int numPeople;
-    private int temp;
-    private int n;
+    private int index;
+    private int remaining;
     void Start()
     {
         foreach (GameObject people in peopleInTrain)
@@ -38,14 +38,14 @@ public class PeopleInTrain : MonoBehaviour
             numPeople = 9;
         }
 
-        n = listPeople.Count;
+        remaining = listPeople.Count;
         for (int i = 0; i < numPeople; i++)
         {
-            // Removing each pick and shrinking n picks distinct figures without repeats.
-            temp = Random.Range(0, n);
-            listPeople[temp].SetActive(true);
-            listPeople.Remove(listPeople[temp]);
-            n -= 1;
+            // Each pick is removed and remaining counted down, so the figures are distinct.
+            index = Random.Range(0, remaining);
+            listPeople[index].SetActive(true);
+            listPeople.Remove(listPeople[index]);
+            remaining -= 1;
         }
         listPeople.Clear();
     }

@@ -30,7 +30,7 @@ public class SoundManager : MonoBehaviour
     private float stopingTimeDelay = 10;
     private float slowDownDelay = 15;
 
-    private bool STERO = false;
+    private bool stoppedWithDoorsOpen = false;
     private bool anySoundPlayed = false;
 
     private bool onStation;
@@ -161,22 +161,22 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// STERO records the moment the train became stopped with open doors; it resets whenever either
-    /// condition drops.
+    /// stoppedWithDoorsOpen records the moment the train became stopped with open doors; it resets
+    /// whenever either condition drops.
     /// </summary>
     private bool CheckOnStationIdleDoorsOpen()
     {
         if (GameController.Instance.IsTrainStopped && DoorsController.Instance.isOpenDoors())
         {
-            if (!STERO)
+            if (!stoppedWithDoorsOpen)
             {
-                STERO = true;
+                stoppedWithDoorsOpen = true;
                 lastStopTime = Time.timeSinceLevelLoad;
             }
         }
         else
         {
-            STERO = false;
+            stoppedWithDoorsOpen = false;
         }
 
         // With doors open and no one left to move, this repeats every 5 seconds until the driver

@@ -37,12 +37,12 @@ public class TCamera : MonoBehaviour {
 
         if (Input.GetMouseButton(0) && RectContainsFixed(inputRect, Input.mousePosition))
         {
-            Vector3 position = Input.mousePosition - lastMousePosition;
+            Vector3 delta = Input.mousePosition - lastMousePosition;
             // Dividing by screen height keeps rotation per fraction of screen the same across
             // resolutions.
             rSense = sense / Screen.height;
-            float rotationX = position.x * rSense;
-            float rotationY = -position.y * rSense;
+            float rotationX = delta.x * rSense;
+            float rotationY = -delta.y * rSense;
 
             tBase.Rotate(Vector3.up * rotationX);
             // Negative results are floored to 0; the next line then clamps pitch to 5 to 45

@@ -56,22 +56,22 @@ public class TrainSpawner : MonoBehaviour
     public void SpawnTrain()
     {
         Train trainPlayer = (Train)Instantiate(trainPrefab, spawnPoint.position, spawnPoint.rotation);
-        Train[] trainVagon = new Train[GameController.Instance.vagonCount];
+        Train[] vagons = new Train[GameController.Instance.vagonCount];
         for (int i = 0; i < GameController.Instance.vagonCount; i++)
         {
             if (i == 0)
             {
-                trainVagon[i] = (Train)Instantiate(vagonPrefab, trainPlayer.vagonLink.position, trainPlayer.vagonLink.rotation);
+                vagons[i] = (Train)Instantiate(vagonPrefab, trainPlayer.vagonLink.position, trainPlayer.vagonLink.rotation);
             }
             else
             {
-                trainVagon[i] = (Train)Instantiate(vagonPrefab, trainVagon[i - 1].vagonLink.position, trainVagon[i - 1].vagonLink.rotation);
+                vagons[i] = (Train)Instantiate(vagonPrefab, vagons[i - 1].vagonLink.position, vagons[i - 1].vagonLink.rotation);
             }
         }
 
         // trains[0] is the locomotive, then cars in coupling order; each car follows the entry
         // before it.
-        GameController.Instance.trains = new Train[1 + trainVagon.Length];
+        GameController.Instance.trains = new Train[1 + vagons.Length];
         for (int i = 0; i < GameController.Instance.trains.Length; i++)
         {
             if (i == 0)
@@ -80,8 +80,8 @@ public class TrainSpawner : MonoBehaviour
             }
             else
             {
-                GameController.Instance.trains[i] = trainVagon[i - 1];
-                trainVagon[i - 1].GetComponent<TrainVagon>().target = GameController.Instance.trains[i - 1];
+                GameController.Instance.trains[i] = vagons[i - 1];
+                vagons[i - 1].GetComponent<TrainVagon>().target = GameController.Instance.trains[i - 1];
             }
         }
 

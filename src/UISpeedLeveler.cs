@@ -35,8 +35,8 @@ public class UISpeedLeveler : MonoBehaviour {
 	/// Gives the speed as a fraction of maxSpeed. For example, 20 m/s against a max of 40 gives
 	/// 0.5.
 	/// </summary>
-	float MpsToSliderValue(float i){
-		return i/Train.player.trainController.maxSpeed;
+	float MpsToSliderValue(float mps){
+		return mps/Train.player.trainController.maxSpeed;
 	}
 	void OnChange(){
 		Train.player.trainUserController.vertical = slider.value;
