@@ -47,13 +47,12 @@ public class GameController : MonoBehaviour
 		// need it set.
 		get
 		{
-			int num = 0;
-			List<TrainPassangersHolder>.Enumerator enumerator = holders.GetEnumerator();
-			while (enumerator.MoveNext())
+			int total = 0;
+			foreach (TrainPassangersHolder holder in holders)
 			{
-				num += enumerator.Current.count;
+				total += holder.count;
 			}
-			return num;
+			return total;
 		}
 	}
 
@@ -61,13 +60,12 @@ public class GameController : MonoBehaviour
 	{
 		get
 		{
-			int num = 0;
-			List<TrainPassangersHolder>.Enumerator enumerator = holders.GetEnumerator();
-			while (enumerator.MoveNext())
+			int total = 0;
+			foreach (TrainPassangersHolder holder in holders)
 			{
-				num += enumerator.Current.capacity;
+				total += holder.capacity;
 			}
-			return num;
+			return total;
 		}
 	}
 
@@ -75,13 +73,12 @@ public class GameController : MonoBehaviour
 	{
 		get
 		{
-			int num = 0;
-			List<TrainPassangersHolder>.Enumerator enumerator = holders.GetEnumerator();
-			while (enumerator.MoveNext())
+			int total = 0;
+			foreach (TrainPassangersHolder holder in holders)
 			{
-				num += enumerator.Current.passangersForRelease.Count;
+				total += holder.passangersForRelease.Count;
 			}
-			return num;
+			return total;
 		}
 	}
 
@@ -101,16 +98,15 @@ public class GameController : MonoBehaviour
 		{
 			UpdateHolders();
 		}
-		List<Transform> list = new List<Transform>();
-		List<TrainPassangersHolder>.Enumerator enumerator = holders.GetEnumerator();
-		while (enumerator.MoveNext())
+		List<Transform> targets = new List<Transform>();
+		foreach (TrainPassangersHolder holder in holders)
 		{
-			list.Add(enumerator.Current.GetTarget(pos));
+			targets.Add(holder.GetTarget(pos));
 		}
-		list.Sort(new Utils.TransformDistanceCompararer(pos));
+		targets.Sort(new Utils.TransformDistanceCompararer(pos));
 		// Takes the closest of the holders' targets. With no holders the list is empty and
 		// indexing it throws.
-		return list[0];
+		return targets[0];
 	}
 
 	private void Awake()
@@ -132,7 +128,7 @@ public class GameController : MonoBehaviour
 		{
 			passangersCountLabel.text = passangersTransfered + "/" + currentpassangersTransferedToWin;
 		}
-		if ((bool)moneyLabel)
+		if (moneyLabel)
 		{
 			moneyLabel.text = Stats.Money.ToString();
 			// Only a drop in money shows the floating label. For example, going from 500 to 450
@@ -145,11 +141,10 @@ public class GameController : MonoBehaviour
 				{
 					moneyTweens = moneyTweensLabel.GetComponents<UITweener>();
 				}
-				UITweener[] array = moneyTweens;
-				for (int num = 0; num < array.Length; num++)
+				foreach (UITweener tween in moneyTweens)
 				{
-					array[num].ResetToBeginning();
-					array[num].PlayForward();
+					tween.ResetToBeginning();
+					tween.PlayForward();
 				}
 			}
 			lastMoney = Stats.Money;
@@ -178,35 +173,30 @@ public class GameController : MonoBehaviour
 	public void StopTrain()
 	{
 		Debug.Log("train stopped");
-		Train[] array = trains;
-		for (int i = 0; i < array.Length; i++)
+		foreach (Train train in trains)
 		{
-			array[i].canMove = false;
+			train.canMove = false;
 		}
 		Train.player.trainUserController.vertical = 0f;
 	}
 
 	private TrainSpawner GetSpawner(Vector3 pos)
 	{
-		Utils.TransformDistanceCompararer comparar = new Utils.TransformDistanceCompararer(pos);
-		List<TrainSpawner> list = new List<TrainSpawner>(FindObjectsOfType<TrainSpawner>());
-		List<Transform> list2 = new List<Transform>();
-		List<TrainSpawner>.Enumerator enumerator = list.GetEnumerator();
-		while (enumerator.MoveNext())
+		List<Transform> spawners = new List<Transform>();
+		foreach (TrainSpawner spawner in FindObjectsOfType<TrainSpawner>())
 		{
-			list2.Add(enumerator.Current.transform);
+			spawners.Add(spawner.transform);
 		}
-		list2.Sort(comparar);
+		spawners.Sort(new Utils.TransformDistanceCompararer(pos));
 		// Nearest spawner to pos. This throws if the scene has no TrainSpawner.
-		return list2[0].GetComponent<TrainSpawner>();
+		return spawners[0].GetComponent<TrainSpawner>();
 	}
 
 	public void StartTrain()
 	{
-		Train[] array = trains;
-		for (int i = 0; i < array.Length; i++)
+		foreach (Train train in trains)
 		{
-			array[i].canMove = true;
+			train.canMove = true;
 		}
 	}
 
@@ -219,19 +209,17 @@ public class GameController : MonoBehaviour
 
 	public void MarkAllHoldersToRelease()
 	{
-		List<TrainPassangersHolder>.Enumerator enumerator = holders.GetEnumerator();
-		while (enumerator.MoveNext())
+		foreach (TrainPassangersHolder holder in holders)
 		{
-			enumerator.Current.MarkPassangersForRelease();
+			holder.MarkPassangersForRelease();
 		}
 	}
 
 	public bool HasAnyHoldersToRelease()
 	{
-		List<TrainPassangersHolder>.Enumerator enumerator = holders.GetEnumerator();
-		while (enumerator.MoveNext())
+		foreach (TrainPassangersHolder holder in holders)
 		{
-			if (enumerator.Current.passangersForRelease.Count > 0)
+			if (holder.passangersForRelease.Count > 0)
 			{
 				return true;
 			}
