@@ -22,8 +22,8 @@ public class SignsVizualizer : MonoBehaviour
         {
             // Above 0.5 shows prepare, otherwise stop; exactly one station sign is on while
             // recommending.
-            stationPrepare.SetActive(TrainSpeedControlManager.Instance.stationP > 0.5f ? true : false);
-            stationStop.SetActive(TrainSpeedControlManager.Instance.stationP > 0.5f ? false : true);
+            stationPrepare.SetActive(TrainSpeedControlManager.Instance.stationP > 0.5f);
+            stationStop.SetActive(TrainSpeedControlManager.Instance.stationP <= 0.5f);
             fast.SetActive(false);
             slow.SetActive(false);
         }

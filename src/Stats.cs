@@ -26,7 +26,7 @@ public static class Stats {
 		if(i==0){
 			return true;
 		}
-		return (PlayerPrefs.GetInt("TrainAvailable_"+i,0)==0)?false:true;
+		return PlayerPrefs.GetInt("TrainAvailable_"+i,0)!=0;
 	}
 	public static void MakeTrainAvailable(int i){
 		PlayerPrefs.SetInt("TrainAvailable_"+i,1);
@@ -36,7 +36,7 @@ public static class Stats {
 		if(i==0){
 			return true;
 		}
-		return (PlayerPrefs.GetInt("LevelAvailable_"+i,0)==0)?false:true;
+		return PlayerPrefs.GetInt("LevelAvailable_"+i,0)!=0;
 	}
 	public static void MakeLevelAvailable(int i){
 		PlayerPrefs.SetInt("LevelAvailable_"+i,1);

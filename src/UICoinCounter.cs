@@ -110,7 +110,7 @@ public class UICoinCounter: MonoBehaviour {
 		if(goldForGame>0){
 			Stats.Money+=goldForGame;
 		}
-		Debug.Log(passangersCountValue*10 - ticketsCountValue*20);
+		Debug.Log(goldForGame);
 		state = transferState.passangers;
 	}	
 }

@@ -39,8 +39,8 @@ public class UITickets : MonoBehaviour {
 			Invoke("DisableLights",1);
 			// The colour shifts from normal towards the overspeed colour as tickets approach
 			// maxTickets. For example, 5 of 10 gives halfway.
-			label.color = Color.Lerp(normColor,overSpeedColor,(float)GameController.Instance.tickets/(float)GameController.Instance.maxTickets);
-			label.effectColor = Color.Lerp(normOutlineColor,overSpeedOutlineColor,(float)GameController.Instance.tickets/(float)GameController.Instance.maxTickets);
+			label.color = Color.Lerp(normColor,overSpeedColor,(float)GameController.Instance.tickets/GameController.Instance.maxTickets);
+			label.effectColor = Color.Lerp(normOutlineColor,overSpeedOutlineColor,(float)GameController.Instance.tickets/GameController.Instance.maxTickets);
 		}
 	}
 	void DisableLights(){
